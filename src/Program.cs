@@ -72,13 +72,9 @@ public class Program {
 
 	static void Show () {
 		if (Application.loadedLevel == 1)
-			System.Console.WriteLine ("Locked:" + string.Concat (Enumerable.Range (1, 10).Where (n => Level (n).sprite == select.lockImage).Select (n => " " + n)));
+			System.Console.WriteLine ("Locked:" + string.Concat (Enumerable.Range (1, 10).Where (n => ((Image)typeof (SelectLevel).GetField ("lvl" + n).GetValue (select)).sprite == select.lockImage).Select (n => " " + n)));
 		if (Application.loadedLevel == 2)
 			System.Console.WriteLine (muzzle.target.text + "  " + muzzle.current.text + "  TIME: " + muzzle.timeText.text + "  DINOS: " + GameObject.all.Count (g => g.name.StartsWith ("Dino") && g.activeSelf) + (muzzle.isGamePaused ? "  PAUSED" : ""));
-	}
-
-	public static Image Level (int number) {
-		return (Image)typeof (SelectLevel).GetField ("lvl" + number).GetValue (select);
 	}
 
 	static void BuildScene (int level) {
