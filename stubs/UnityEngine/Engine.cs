@@ -102,12 +102,11 @@ namespace UnityEngine {
 		public static void LoadLevel (int index) {
 			pending = index;
 		}
-		// One frame: Start before a behaviour's first Update, Update on each enabled behaviour of each active object,
+		// One frame: Update on each enabled behaviour of each active object (Start before its first Update),
 		// then the waiting coroutines, then a pending scene load.
 		public static void Frame (float seconds) {
 			Time.deltaTime = seconds * Time.timeScale;
 			KeyValuePair<MonoBehaviour, IEnumerator>[] waiting = MonoBehaviour.routines.ToArray ();
-			Each (null);
 			Each ("Update");
 			foreach (KeyValuePair<MonoBehaviour, IEnumerator> routine in waiting) {
 				WaitForSeconds wait = routine.Value.Current as WaitForSeconds;
