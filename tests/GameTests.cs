@@ -96,12 +96,13 @@ public class GameTests {
 
 	[Fact]
 	public void KillingTheTargetCompletesTheLevelAfterTwoSeconds () {
-		string output = Play ("click 1", "kill", "kill", "kill", "kill");
-		Assert.Contains ("Sound: completed\nTARGET: 4  CURRENT: 4  TIME: 99.6", output);
-		Play ("wait 1.8");
+		string output = Play ("click 1", "wait 98", "kill", "kill", "kill", "kill");
+		Assert.Contains ("Sound: completed\nTARGET: 4  CURRENT: 4  TIME: 1.6", output);
+		output += Play ("wait 1.8");
 		Assert.Equal (2, Application.loadedLevel);
-		Play ("wait 0.3");
+		output += Play ("wait 0.3");
 		Assert.Equal (4, Application.loadedLevel);
+		Assert.Equal (2, output.Split ("Sound: completed").Length);
 	}
 
 	[Theory]

@@ -86,6 +86,7 @@ public class Muzzle : MonoBehaviour {
 		
 		if (dinosKilled >= totaldinos) {
 			StartCoroutine(showCompleted());
+			isgameStarted = false;//the level is won: no more frames of play before it loads.
 			gameObject.GetComponent<AudioSource>().clip=completedSound;
 			gameObject.GetComponent<AudioSource>().Play();
 		
