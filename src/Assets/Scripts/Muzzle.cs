@@ -104,8 +104,8 @@ public class Muzzle : MonoBehaviour {
 		
 		
 		if (Input.touchCount > 0) {
-			foreach(Touch a in Input.touches) {
-				if (gamePauseButton.HitTest(a.position) && a.phase == TouchPhase.Ended) {
+			foreach(Touch touch in Input.touches) {
+				if (gamePauseButton.HitTest(touch.position) && touch.phase == TouchPhase.Ended) {
 					isGamePaused=true;
 					Time.timeScale=0;
 					GameObject.Find("AdsInAppManager").GetComponent<AdsInappManager>().showInterstitialAd();

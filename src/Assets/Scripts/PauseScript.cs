@@ -16,18 +16,18 @@ public GUITexture resumeButtonTexture;
 		PlayerPrefs.Save ();
 
 		if(Input.touchCount>0){
-			foreach(Touch a in Input.touches) {
-				if (resumeButtonTexture.HitTest(a.position) ){
+			foreach(Touch touch in Input.touches) {
+				if (resumeButtonTexture.HitTest(touch.position) ){
 					gameObject.GetComponent<AudioSource>().Play();
 					resumeGame();
 				}
 				
-				else if(mainMenuButtonTexture.HitTest(a.position) ){
+				else if(mainMenuButtonTexture.HitTest(touch.position) ){
 					gameObject.GetComponent<AudioSource>().Play();
 					Application.LoadLevel(0);
 				}
 				
-				else if(replayButtonTexture.HitTest(a.position)  ){
+				else if(replayButtonTexture.HitTest(touch.position)  ){
 					gameObject.GetComponent<AudioSource>().Play();
 					PlayerPrefs.SetInt ("isreplayed", 1);
 					PlayerPrefs.Save ();
